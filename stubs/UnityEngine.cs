@@ -100,7 +100,7 @@ namespace UnityEngine
 
 	public class Component : Object
 	{
-		public GameObject gameObject;
+		public GameObject gameObject { get; internal set; }
 	}
 
 	public class MonoBehaviour : Component
