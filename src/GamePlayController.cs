@@ -216,7 +216,7 @@ public class GamePlayController : MonoBehaviour
 			if (count > 1.0f)
 			{
                 success.SetActive(true);
-                if (!isOver)
+                if (!AppController.IsOver)
                 {
                     StartCoroutine(showAd());
                 }
