@@ -23,7 +23,7 @@ namespace UnityEngine
 			time = 0;
 		}
 
-		// One frame: Awake then Start for new behaviours, Update on those of active objects, then what is due.
+		// No Unity API: one frame of the host. Awake then Start for new behaviours, Update on those of active objects, then what is due.
 		public static void Frame(float deltaTime)
 		{
 			Time.deltaTime = deltaTime;
