@@ -204,6 +204,7 @@ public class GamePlayController : MonoBehaviour
 				gameObject.GetComponent<Rigidbody> ().isKinematic =true;
 				AppController.StopCamera=true;
 				stayCircle.SetActive(false);
+				count = 0;
 
 				other.gameObject.SetActive(false);
 			}
@@ -236,6 +237,7 @@ public class GamePlayController : MonoBehaviour
 	void OnTriggerExit(Collider other){
 		if (other.gameObject.tag == "stop") {
 			stayCircle.SetActive(false);
+			count = 0;
 		}
 	}
 		void OnCollisionEnter(Collision col){

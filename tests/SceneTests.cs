@@ -96,10 +96,17 @@ public class SceneTests
 	// The branches the jobs rest on.
 
 	[Fact]
-	public void StayingOnStopUnderASecondDoesNotCompleteAndLeavingHidesTheCircle()
+	public void StayingOnStopUnderASecondDoesNotCompleteAndLeavingHidesTheCircleAndStartsTheStopOver()
 	{
-		var lines = Play(0, "stay stop 0.9\nexit stop");
-		Assert.Equal(new[] { "0 +stayCircle -mainCamera", "0 -stayCircle" }, lines.Skip(1));
+		var lines = Play(0, "stay stop 0.9\nexit stop\nstay stop 0.9");
+		Assert.Equal(new[] { "0 +stayCircle -mainCamera", "0 -stayCircle", "0 +stayCircle" }, lines.Skip(1));
+	}
+
+	[Fact]
+	public void TheStopAfterThePickStopStillTakesASecond()
+	{
+		Play(4, "stay pickStop 0.2\nstay stop 0.95");
+		Assert.False(AppController.gameEnd);
 	}
 
 	[Fact]
