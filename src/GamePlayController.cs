@@ -235,7 +235,7 @@ public class GamePlayController : MonoBehaviour
 	}
 
 	void OnTriggerExit(Collider other){
-		if (other.gameObject.tag == "stop") {
+		if (other.gameObject.tag == "stop" || other.gameObject.tag == "pickStop") {
 			stayCircle.SetActive(false);
 			count = 0;
 		}

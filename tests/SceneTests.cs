@@ -107,6 +107,8 @@ public class SceneTests
 	{
 		Play(4, "stay pickStop 0.2\nstay stop 0.95");
 		Assert.False(AppController.gameEnd);
+		Play(4, "stay pickStop 0.06\nexit pickStop\nstay stop 0.96");
+		Assert.False(AppController.gameEnd);
 	}
 
 	[Fact]
