@@ -18,7 +18,7 @@ public class SceneTests
 
 	static Vector3 At(string name) => Host.objects.Single(o => o.name == name).transform.position;
 
-	// The jobs.
+	// What the scene does.
 
 	[Fact]
 	public void LevelSetUpShowsTheLevelsTrainStationAndFountain()
@@ -93,7 +93,7 @@ public class SceneTests
 		Assert.Equal(new[] { "Admob.showBannerRelative(MediumRectangle, MIDDLE_LEFT, 0, defaultBanner)", $"Chartboost.cacheInterstitial({location})" }, ads);
 	}
 
-	// The branches the jobs rest on.
+	// The rules and branches it rests on.
 
 	[Fact]
 	public void StayingOnStopUnderASecondDoesNotCompleteAndLeavingHidesTheCircleAndStartsTheStopOver()
